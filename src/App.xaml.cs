@@ -76,7 +76,7 @@ namespace torneTec.SessionManagerGUI.LicBNotify
             if (doStartup)
             {
                 this.errorOccurred = true;
-                // The fallback passes true for displayWarning, so the checkbox starts ticked, but
+                // The fallback passes true for warningDisabled, so the checkbox starts ticked, but
                 // IsFactoryDefault disables it and errorOccurred keeps Exit from saving it.
                 NotificationViewModel.Instance.Initialize("Failed reading license borrowing configuration. Using factory default instead. The warning period is set to 14 days.", 14, true, true);
             }

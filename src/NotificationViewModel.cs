@@ -16,7 +16,7 @@ namespace torneTec.SessionManagerGUI.LicBNotify
         private bool doNotDisplayWarning;
         private bool enableModificationOfPreferences;
         private ObservableCollection<NotificationItem> items = new ObservableCollection<NotificationItem>();
-        private bool displayWarning;
+        private bool warningDisabled;
 
         private NotificationViewModel()
         {
@@ -47,14 +47,14 @@ namespace torneTec.SessionManagerGUI.LicBNotify
         /// <summary>
         /// Items are appended and never cleared, so a second call would list licenses twice.
         /// </summary>
-        public void Initialize(string warning, int warningPeriod, bool displayWarning, bool isFactoryDefault)
+        public void Initialize(string warning, int warningPeriod, bool warningDisabled, bool isFactoryDefault)
         {
             this.Warning = warning;
             this.WarningPeriod = warningPeriod.ToString();
-            this.displayWarning = displayWarning;
-            // The displayWarning argument seeds the checkbox; true ticks "Do not display this
+            this.warningDisabled = warningDisabled;
+            // The warningDisabled argument seeds the checkbox; true ticks "Do not display this
             // warning again".
-            this.DoNotDisplayWarning  = displayWarning;
+            this.DoNotDisplayWarning  = warningDisabled;
             this.IsFactoryDefault = isFactoryDefault;
             // In factory-default mode the user cannot change the preference.
             this.EnableModificationOfPreferences = !isFactoryDefault;
