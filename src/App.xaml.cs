@@ -37,7 +37,7 @@ namespace torneTec.SessionManagerGUI.LicBNotify
             var configMgr = new LicenseBorrowingConfigManager();
             this.acc = configMgr.CreateConfigAccessor();
 
-            var doStartup = false;
+            var useFactoryDefault = false;
 
             string error;
             if (this.acc.Load(out error))
@@ -63,17 +63,17 @@ namespace torneTec.SessionManagerGUI.LicBNotify
                     {
                         // An unparseable warning period is treated like a failed load and falls
                         // back to the 14-day default.
-                        doStartup = true;
+                        useFactoryDefault = true;
                     }
                 }
             }
             else
             {
                 TraceLogger.LogInfo("LicBNotify: Failed loading configuration for the following reason: " + error);
-                doStartup = true;
+                useFactoryDefault = true;
             }
 
-            if (doStartup)
+            if (useFactoryDefault)
             {
                 this.errorOccurred = true;
                 // The fallback passes true for warningDisabled, so the checkbox starts ticked, but
