@@ -34,8 +34,7 @@ namespace torneTec.SessionManagerGUI.LicBNotify
         {
             TraceLogger.LogInfo("Starting LicBNotify.");
 
-            var configMgr = new LicenseBorrowingConfigManager();
-            this.acc = configMgr.CreateConfigAccessor();
+            this.acc = new LicenseBorrowingConfigManager().CreateConfigAccessor();
 
             var useFactoryDefault = false;
 

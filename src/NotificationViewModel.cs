@@ -148,8 +148,7 @@ namespace torneTec.SessionManagerGUI.LicBNotify
             PropertyChangedEventHandler eventHandler = PropertyChanged;
             if (eventHandler != null)
             {
-                var e = new PropertyChangedEventArgs(propertyName);
-                eventHandler(this, e);
+                eventHandler(this, new PropertyChangedEventArgs(propertyName));
             }
         }
 
